@@ -64,8 +64,7 @@ public class Block : MonoBehaviour
         }
         else
         {
-            ShowNextHitSprite
-            ();
+            ShowNextHitSprite();
         }
     }
     
