@@ -230,10 +230,9 @@ public class SceneLoader : MonoBehaviour
     {  
         // metodo per salvare
         string path = Path.Combine(Application.persistentDataPath, nomeFile);// Salva il file con path
-        string valore = max.ToString();
         // medodo FileStream
         StreamWriter writer = new StreamWriter(path);
-        writer.WriteLine(valore);
+        writer.WriteLine(max.ToString());
         writer.Close();
     }
     
@@ -258,9 +257,9 @@ public class SceneLoader : MonoBehaviour
        else // vuol dire che non c'è il file
        {
          // A missing file is created holding "0", so later reads parse a valid number.
-         StreamWriter writer2 = File.CreateText(path);
-         writer2.WriteLine("0");
-         writer2.Close();
+         StreamWriter writer = File.CreateText(path);
+         writer.WriteLine("0");
+         writer.Close();
          return "0";
        
        }
