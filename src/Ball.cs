@@ -7,7 +7,7 @@ public class Ball : MonoBehaviour
 		[SerializeField] private float xPush = 2f;
 		[SerializeField] private float yPush = 15f;
 		[SerializeField] Paddle paddle1;
-		[SerializeField] UnityEngine.AudioClip[] ballSounds;
+		[SerializeField] AudioClip[] ballSounds;
 		[SerializeField] float randomfactor = 0.8f; 
 	// para
 		Vector2 paddleToBallVector;
@@ -62,7 +62,7 @@ public class Ball : MonoBehaviour
         {
             // ballSounds needs at least one clip; the int overload of Random.Range never returns
             // its upper bound.
-            UnityEngine.AudioClip clip = ballSounds[Random.Range(0, ballSounds.Length)];
+            AudioClip clip = ballSounds[Random.Range(0, ballSounds.Length)];
             myAudioSource.PlayOneShot(clip);
             myRigidbody2D.velocity += velocityTweak;
         }
